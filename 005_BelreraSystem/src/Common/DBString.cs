@@ -1,0 +1,53 @@
+using System;
+
+namespace BelreraSystem.Common
+{
+    /// <summary>
+    /// 数据库串操作类
+    /// </summary>
+    public class DBString
+    {
+        /// <summary>
+        /// 整理入库字符串中的单引号等字符，防止SQL恶意注入
+        /// </summary>
+        /// <param name="strIn"></param>
+        /// <returns></returns>
+        public static string ConvertInSql(string strIn)
+        {
+            strIn = StringExtend.NullToEmptyStr(strIn);
+            // Quotes are doubled before char(39) is expanded, so the inserted '' is not doubled
+            // again.
+            strIn = strIn.Replace("'", "''");
+            strIn = strIn.Replace("char(39)", "''");
+            // Semicolons and double dashes become full-width look-alikes, so they cannot end a
+            // statement or start a comment.
+            strIn = strIn.Replace(";", "；");
+            strIn = strIn.Replace("char(59)", "；");
+            strIn = strIn.Replace("--", "－－");
+            // This also catches char(45)+char(45) with any spacing around the plus sign.
+            strIn = RegExp.RegReplace("char\\(45\\)[\\s]*\\+[\\s]*char\\(45\\)", strIn, "－－");
+            return strIn;
+        }
+
+
+        /// <summary>
+        /// 把 order by 语句转换成相反结果的语句
+        /// </summary>
+        /// <param name="strOrderByIn"></param>
+        /// <returns></returns>
+        public static string ReverseOrderBy(string strOrderByIn)
+        {
+            string strOrderByOut = "";
+            // The whole clause is lower-cased, so the output is always lower case.
+            strOrderByIn = strOrderByIn.ToLower();
+            strOrderByOut = strOrderByIn.Replace(" asc", " desc");
+            // desc is turned into asc only when no " asc" was found. For example, "a asc, b desc"
+            // becomes "a desc, b desc", and columns with no direction stay as they are.
+            if (strOrderByIn == strOrderByOut)
+            {
+                strOrderByOut = strOrderByIn.Replace(" desc", " asc");
+            }
+            return strOrderByOut;
+        }
+    }
+}
