@@ -40,13 +40,9 @@ namespace BelreraSystem.Common
             string strOrderByOut = "";
             // The whole clause is lower-cased, so the output is always lower case.
             strOrderByIn = strOrderByIn.ToLower();
-            strOrderByOut = strOrderByIn.Replace(" asc", " desc");
-            // desc is turned into asc only when no " asc" was found. For example, "a asc, b desc"
-            // becomes "a desc, b desc", and columns with no direction stay as they are.
-            if (strOrderByIn == strOrderByOut)
-            {
-                strOrderByOut = strOrderByIn.Replace(" desc", " asc");
-            }
+            // Each asc becomes desc and each desc becomes asc; columns with no direction stay as
+            // they are.
+            strOrderByOut = strOrderByIn.Replace(" asc", " \0").Replace(" desc", " asc").Replace(" \0", " desc");
             return strOrderByOut;
         }
     }

@@ -652,13 +652,12 @@ namespace BelreraSystem.Common
                 System.Web.HttpContext.Current.Response.AddHeader("Content-Length", byteFile.Length.ToString());
                 if (bDowloadOrOpen)
                 {
-                    // The header name includes a trailing colon, and the filename is not encoded
-                    // or quoted.
-                    System.Web.HttpContext.Current.Response.AddHeader("Content-Disposition:", "Attachment;filename=" + strFileName);
+                    // The filename is not encoded or quoted.
+                    System.Web.HttpContext.Current.Response.AddHeader("Content-Disposition", "Attachment;filename=" + strFileName);
                 }
                 else
                 {
-                    System.Web.HttpContext.Current.Response.AddHeader("Content-Disposition:", "inline;filename=" + strFileName);
+                    System.Web.HttpContext.Current.Response.AddHeader("Content-Disposition", "inline;filename=" + strFileName);
                 }
                 System.Web.HttpContext.Current.Response.BinaryWrite(byteFile);
                 System.Web.HttpContext.Current.Response.End();
@@ -672,10 +671,7 @@ namespace BelreraSystem.Common
         /// <param name="strData">要下载的字符串</param>
         public void DownloadOrOpenByteFile(string strFileName, string strData, bool bDowloadOrOpen)
         {
-            // Encodes as UTF-16 LE without a BOM, so the bytes do not match the declared UTF-8
-            // content encoding.
-            System.Text.UnicodeEncoding utfEncoding = new System.Text.UnicodeEncoding();
-            byte[] buffer = utfEncoding.GetBytes(strData);
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(strData);
             DownloadOrOpenByteFile(strFileName, buffer, bDowloadOrOpen);
         }
 

@@ -424,6 +424,9 @@ namespace BelreraSystem.Common
             int y = 10;
             switch (iImgPosition)
             {
+                case (int)ENUM_ImgPosition.ipTopLeft:
+                    x = 2;
+                    break;
                 case (int)ENUM_ImgPosition.ipTop:
                     x = (imgWidth - maskWidth) / 2;
                     break;
@@ -431,6 +434,7 @@ namespace BelreraSystem.Common
                     x = imgWidth - maskWidth - 2;
                     break;
                 case (int)ENUM_ImgPosition.ipLeft:
+                    x = 2;
                     y = (imgHeight - maskHeight) / 2;
                     break;
                 case (int)ENUM_ImgPosition.ipCenter:
@@ -442,6 +446,7 @@ namespace BelreraSystem.Common
                     y = (imgHeight - maskHeight) / 2;
                     break;
                 case (int)ENUM_ImgPosition.ipBottomLeft:
+                    x = 2;
                     y = imgHeight - maskHeight - 2;
                     break;
                 case (int)ENUM_ImgPosition.ipBottom:
@@ -512,11 +517,11 @@ namespace BelreraSystem.Common
             if (byteImgData.Length > 0)
             {
                 Bitmap bmpAddWater = new Bitmap(new MemoryStream(byteImgData));
-                AddWaterMark(strWaterMarkPath, (int)ENUM_ImgPosition.ipBottomRight, 0.5f, ref bmpAddWater);
+                AddWaterMark(strWaterMarkPath, iImgPosition, iOpacity, ref bmpAddWater);
                 MemoryStream stm = new MemoryStream();
                 // The output format follows strFileName's extension, defaulting to JPEG.
                 bmpAddWater.Save(stm, GetImgFormat(strFileName));
-                byteAddWater = stm.GetBuffer();
+                byteAddWater = stm.ToArray();
             }
             return byteAddWater;
         }

@@ -108,7 +108,7 @@ namespace BelreraSystem.DBManager
         /// <param name="key"></param>
         public new void Remove(string key)
         {
-            if (base.ContainsKey(key))
+            if (this.ContainsKey(key))
             {
                 key = GetKeyName(key);
                 base.Remove(key);

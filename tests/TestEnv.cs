@@ -1,0 +1,56 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Reflection;
+
+namespace ElviLin.Tests
+{
+    /// <summary>
+    /// Test harness: a temporary folder, paths to it relative to the program (as FileSys expects),
+    /// and the test's own config. Loading System.Web installs Mono's web configuration system, which
+    /// in xunit's secondary AppDomain cannot find the test config; the client one is put back.
+    /// </summary>
+    public sealed class TestEnv : IDisposable
+    {
+        static readonly object lockObj = new object();
+        static bool bConfigReady;
+
+        public readonly string Dir;
+
+        public TestEnv()
+        {
+            lock (lockObj)
+            {
+                if (!bConfigReady)
+                {
+                    FieldInfo field = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+                    object clientSystem = ConfigurationManager.AppSettings != null ? field.GetValue(null) : null;
+                    if (System.Web.HttpRuntime.AppDomainId == null)
+                    {
+                        field.SetValue(null, clientSystem);
+                    }
+                    bConfigReady = true;
+                }
+            }
+            Dir = Path.Combine(Path.GetTempPath(), "elvilin_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+        }
+
+        public string File(string name)
+        {
+            return Path.Combine(Dir, name);
+        }
+
+        /// <summary>the path of a file in the folder, relative to the program</summary>
+        public string Rel(string name)
+        {
+            Uri from = new Uri(System.Windows.Forms.Application.StartupPath.TrimEnd('/') + "/");
+            return Uri.UnescapeDataString(from.MakeRelativeUri(new Uri(File(name))).ToString());
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(Dir, true); } catch (IOException) { }
+        }
+    }
+}
