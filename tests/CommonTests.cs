@@ -1,5 +1,6 @@
+extern alias systemdata;
 using System;
-using System.Data;
+using systemdata::System.Data;
 using System.IO;
 using System.Text;
 using System.Web.UI;

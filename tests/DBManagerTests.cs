@@ -1,6 +1,7 @@
+extern alias systemdata;
 using System;
 using System.Collections;
-using System.Data;
+using systemdata::System.Data;
 using System.IO;
 using System.Web;
 using System.Web.Hosting;

@@ -1,6 +1,7 @@
+extern alias systemdata;
 using System;
 using System.Collections.Generic;
-using System.Data;
+using systemdata::System.Data;
 using System.Linq;
 using ElviLin.BLL;
 using ElviLin.Model;

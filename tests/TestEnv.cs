@@ -36,6 +36,16 @@ namespace ElviLin.Tests
             Directory.CreateDirectory(Dir);
         }
 
+        /// <summary>points a connection string of the config at another database</summary>
+        public static void SetConnection(string strName, string strConnString)
+        {
+            FieldInfo readOnly = typeof(ConfigurationElement).GetField("readOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            ConnectionStringSettingsCollection settings = ConfigurationManager.ConnectionStrings;
+            readOnly.SetValue(settings, false);
+            settings.Remove(strName);
+            settings.Add(new ConnectionStringSettings(strName, strConnString));
+        }
+
         public string File(string name)
         {
             return Path.Combine(Dir, name);

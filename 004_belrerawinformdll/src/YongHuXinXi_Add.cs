@@ -74,7 +74,7 @@ namespace belrera_winform_dll
         {
             this.InitializeComponent();
             this.Text = this.Text + " - " + WebPage.GetConfig("belreraAppName");
-            this.USER_BIRTHDAY.Text = DateTime.Now.ToString();
+            this.USER_BIRTHDAY.Text = DateTime.Now.ToString(this.USER_BIRTHDAY.CustomFormat);
             using (Access access = new Access())
             {
                 string strSql = "select [COMPANY_NAME], [COMPANY_ID] from [COMPANY]";
@@ -109,8 +109,8 @@ namespace belrera_winform_dll
                         }
                         this.USER_PHOTO.Text = recordData["USER_PHOTO"].ToString();
                         int length = recordData["USER_PHOTO"].ToString().Length;
-                        this.USER_COMPANY.SelectedValue = recordData["USER_COMPANY"].ToString();
-                        this.USER_DEPT.SelectedValue = recordData["USER_DEPT"].ToString();
+                        this.USER_COMPANY.SelectedValue = recordData["USER_COMPANY"];
+                        this.USER_DEPT.SelectedValue = recordData["USER_DEPT"];
                         this.USER_INFO.Text = recordData["USER_INFO"].ToString();
                     }
                     catch (Exception exception)

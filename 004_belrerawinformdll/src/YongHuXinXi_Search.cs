@@ -2,7 +2,6 @@ namespace belrera_winform_dll
 {
     using System;
     using System.ComponentModel;
-    using System.Data;
     using System.Windows.Forms;
     using BelreraSystem.Common;
     using BelreraSystem.DBManager;
@@ -43,8 +42,8 @@ namespace belrera_winform_dll
             {
                 return;
             }
-            DataRowView drv = (DataRowView)this.dataGridView.CurrentRow.DataBoundItem;
-            new YongHuXinXi_Add(drv["USER_ID"].ToString(), drv["USER_NAME"].ToString()).Show(this);
+            DataGridViewRow dgvr = this.dataGridView.CurrentRow;
+            new YongHuXinXi_Add(dgvr.Cells["USER_ID"].Value.ToString(), dgvr.Cells["USER_NAME"].Value.ToString()).Show(this);
         }
 
         protected override void Dispose(bool disposing)
