@@ -90,7 +90,7 @@ namespace ElviLin.DAL
 			strSql.Append("USER_NATION=@USER_NATION,");
 			strSql.Append("USER_COUNTRY=@USER_COUNTRY,");
 			strSql.Append("USER_PROVINCE=@USER_PROVINCE");
-			strSql.Append(" where [USER_ID] = @USER_ID and [USER_NAME] = @USER_NAME");
+			strSql.Append(" where [USER_ID] = @USER_ID");
 			SqlParameter[] parameters = {
 					new SqlParameter("@USER_ID", SqlDbType.Int,10),
 					new SqlParameter("@USER_NAME", SqlDbType.NVarChar,200),
