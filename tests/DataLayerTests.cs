@@ -12,8 +12,6 @@ namespace ElviLin.Tests
     [Collection("SqlServer")]
     public class DataLayerTests
     {
-        readonly TestEnv env = new TestEnv();
-
         [Fact]
         public void Nation_EachJob()
         {

@@ -17,7 +17,7 @@ namespace ElviLin.Tests
             env.Dispose();
         }
 
-        public static void SaveBitmap(string strPath, int iWidth, int iHeight, Color color)
+        internal static void SaveBitmap(string strPath, int iWidth, int iHeight, Color color)
         {
             using (Bitmap bmp = NewBitmap(iWidth, iHeight, color))
             {
@@ -26,7 +26,7 @@ namespace ElviLin.Tests
         }
 
         /// <summary>a bitmap with a resolution, as a decoded image has one</summary>
-        public static Bitmap NewBitmap(int iWidth, int iHeight, Color color)
+        internal static Bitmap NewBitmap(int iWidth, int iHeight, Color color)
         {
             Bitmap bmp = new Bitmap(iWidth, iHeight);
             bmp.SetResolution(96, 96);

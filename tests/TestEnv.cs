@@ -23,12 +23,13 @@ namespace ElviLin.Tests
             {
                 if (!bConfigReady)
                 {
+                    // the client system reads the test config; loading HttpRuntime then installs
+                    // the web system, and the client one is put back
                     FieldInfo field = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
-                    object clientSystem = ConfigurationManager.AppSettings != null ? field.GetValue(null) : null;
-                    if (System.Web.HttpRuntime.AppDomainId == null)
-                    {
-                        field.SetValue(null, clientSystem);
-                    }
+                    ConfigurationManager.AppSettings.Get("belreraAppName");
+                    object clientSystem = field.GetValue(null);
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(System.Web.HttpRuntime).TypeHandle);
+                    field.SetValue(null, clientSystem);
                     bConfigReady = true;
                 }
             }

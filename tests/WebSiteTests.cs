@@ -38,7 +38,6 @@ namespace ElviLin.Tests
     public class WebSiteTests : IClassFixture<WebHost>, IDisposable
     {
         readonly WebHost host;
-        readonly TestEnv env = new TestEnv();
         readonly WebBrowser browser = new WebBrowser("http://127.0.0.1:8080/");
         readonly BLL_USER bll = new BLL_USER();
 
@@ -50,7 +49,6 @@ namespace ElviLin.Tests
         public void Dispose()
         {
             browser.Dispose();
-            env.Dispose();
         }
 
         static byte[] Png(System.Drawing.Color color)
