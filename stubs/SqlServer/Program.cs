@@ -3,9 +3,9 @@
 // (no encryption), LOGIN7 (any login is accepted), SQL batches and RPC calls to sp_executesql with
 // int, bigint, bit, float, nvarchar, ntext, datetime, varbinary and image parameters. Each batch is
 // run on SQLite through Mono.Data.Sqlite; results come back as COLMETADATA, ROW and DONE tokens,
-// an SQLite error as an ERROR token. It leaves out encryption, authentication, MARS, transactions,
-// attention handling, every other stored procedure and any translation of T-SQL beyond the schema
-// script's IDENTITY columns and N'...' literals.
+// an SQLite error as an ERROR token; an attention is answered with DONE. It leaves out encryption,
+// authentication, MARS, transactions, every other stored procedure and any translation of T-SQL
+// beyond the schema script's IDENTITY columns and N'...' literals.
 //
 // Usage: mono SqlServerStandIn.exe PORT DATABASE_FILE SCHEMA_SCRIPT
 // A new database file is created from the schema script.
