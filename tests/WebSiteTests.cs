@@ -61,9 +61,9 @@ namespace ElviLin.Tests
             }
         }
 
-        Model_USER AddUser(string strName, string strPhoto = "")
+        Model_USER AddUser(string strName, string strPhoto = "", byte[] photos2 = null)
         {
-            bll.Add(new Model_USER { USER_NAME = strName, USER_NATION = 2, USER_COUNTRY = 1, USER_PROVINCE = 2, USER_PHOTO = strPhoto });
+            bll.Add(new Model_USER { USER_NAME = strName, USER_NATION = 2, USER_COUNTRY = 1, USER_PROVINCE = 2, USER_PHOTO = strPhoto, USER_PHOTOS2 = photos2 });
             return bll.GetModelList("USER_NAME = '" + strName + "'").Single();
         }
 
@@ -199,6 +199,14 @@ namespace ElviLin.Tests
             Assert.Matches("lab_USER_NATION_Show\">回族<", strHtml);
             Assert.Matches("lab_USER_COUNTRY_Show\">中国<", strHtml);
             Assert.Matches("lab_USER_PROVINCE_Show\">广东<", strHtml);
+            Assert.DoesNotContain("btn_USER_PHOTOS2_file", strHtml);
+
+            byte[] photos2 = Png(System.Drawing.Color.Blue);
+            model = AddUser("详情乙", "", photos2);
+            Assert.Contains("btn_USER_PHOTOS2_file", browser.Get("YongHuXinXi_detail.aspx?USER_ID=" + model.USER_ID + "&USER_NAME=" + Uri.EscapeDataString("详情乙")));
+            browser.Post(new Dictionary<string, string>(), "btn_USER_PHOTOS2_file");
+            Assert.Equal("attachment", browser.Response.Content.Headers.ContentDisposition.DispositionType.ToLowerInvariant());
+            Assert.Equal(photos2, browser.Response.Content.ReadAsByteArrayAsync().Result);
             Assert.Contains("alert(\"未指定合法的参数！\")", browser.Get("YongHuXinXi_detail.aspx?USER_ID=" + model.USER_ID));
             Assert.Contains("alert(\"未找到指定记录！\")", browser.Get("YongHuXinXi_detail.aspx?USER_ID=999999&USER_NAME=x"));
         }

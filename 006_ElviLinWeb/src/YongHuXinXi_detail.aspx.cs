@@ -124,7 +124,7 @@ namespace ElviLin.Web
                     lab_USER_PHOTO_Show.Text = strTemp;
 
                     strTemp = "";
-                    if (StringExtend.IsEmpty(strTemp)) btn_USER_PHOTOS2_file.Visible = false;
+                    if (StringExtend.IsEmpty(model.USER_PHOTOS2)) btn_USER_PHOTOS2_file.Visible = false;
 
 
                     lab_USER_PHOTOS2_Show.Text = strTemp;
