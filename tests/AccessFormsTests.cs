@@ -101,6 +101,11 @@ namespace ElviLin.Tests
                 Assert.Equal(4, dro.Items.Count);
             }
             Assert.Throws<ArgumentException>(() => new Access("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + env.Rel("none.mdb")));
+            File.Copy(env.File("belrera.mdb"), env.File("my db.mdb"));
+            using (Access access = new Access("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + env.Rel("my db.mdb") + ";"))
+            {
+                Assert.Equal(3L, access.ExecScalar("select count(*) from [COMPANY]"));
+            }
         }
 
         [Fact]

@@ -53,7 +53,7 @@ namespace ElviLin.Tests
             Assert.Equal("O''Neil；－－x''", DBString.ConvertInSql("O'Neil;--xchar(39)"));
             Assert.Equal("－－", DBString.ConvertInSql("char(45) + char(45)"));
             Assert.Equal("", DBString.ConvertInSql(null));
-            Assert.Equal("a desc, b asc, c", DBString.ReverseOrderBy("a ASC, b desc, c"));
+            Assert.Equal("a desc, b asc, c desc", DBString.ReverseOrderBy("a ASC, b desc, c"));
             Assert.Equal(" [user_id] asc", DBString.ReverseOrderBy(" [USER_ID] desc"));
         }
 
@@ -95,10 +95,10 @@ namespace ElviLin.Tests
             Assert.Equal("a\\\"b\\nc\\\\", WebPage.FormatJsStr("a\"b\nc\\"));
             Page page = new Page();
             WebPage.JsAlert(page, "hi \"you\"", "list.aspx");
-            Assert.True(page.ClientScript.IsStartupScriptRegistered(typeof(Page), ""));
+            Assert.True(page.ClientScript.IsStartupScriptRegistered(typeof(Page), "alert(\"hi \\\"you\\\"\");window.location.href='list.aspx';"));
             Page pageEmpty = new Page();
             WebPage.JsRun(pageEmpty, "  ");
-            Assert.False(pageEmpty.ClientScript.IsStartupScriptRegistered(typeof(Page), ""));
+            Assert.False(pageEmpty.ClientScript.IsStartupScriptRegistered(typeof(Page), "  "));
         }
 
         [Fact]
@@ -121,6 +121,10 @@ namespace ElviLin.Tests
             Assert.Equal("中文 text", fs.ReadTxtFile(env.Rel("t.txt"), ""));
             Assert.Equal("", fs.ReadTxtFile(env.Rel("missing.txt"), ""));
             Assert.Equal(Encoding.UTF8, fs.GetEncoding(env.File("t.txt")));
+            using (new FileStream(env.File("t.txt"), FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.Equal("中文 text", fs.ReadTxtFile(env.Rel("t.txt"), ""));
+            }
 
             File.WriteAllBytes(env.File("le.txt"), Encoding.Unicode.GetPreamble());
             Assert.Equal(Encoding.Unicode, fs.GetEncoding(env.File("le.txt")));
@@ -168,6 +172,8 @@ namespace ElviLin.Tests
                 Assert.True(bmp.GetPixel(5, 15).G < 200);
                 Assert.Equal(255, bmp.GetPixel(55, 15).G);
             }
+            Assert.True(fs.UploadFile(env.File("photo.png"), true, env.Rel("up/marked"), ".png", 100, true, true, env.Rel("mark.png"), 1));
+            Assert.True(File.Exists(env.File("up/marked/photo.png")));
         }
 
         [Fact]

@@ -40,8 +40,9 @@ namespace BelreraSystem.Common
             string strOrderByOut = "";
             // The whole clause is lower-cased, so the output is always lower case.
             strOrderByIn = strOrderByIn.ToLower();
-            // Each asc becomes desc and each desc becomes asc; columns with no direction stay as
-            // they are.
+            // A column with no direction sorts ascending, so it is given asc first.
+            strOrderByIn = RegExp.RegReplace(@"(?<=[^\s,])(?<!\sasc|\sdesc)(?=\s*(,|$))", strOrderByIn, " asc");
+            // Each asc becomes desc and each desc becomes asc.
             strOrderByOut = strOrderByIn.Replace(" asc", " \0").Replace(" desc", " asc").Replace(" \0", " desc");
             return strOrderByOut;
         }

@@ -141,12 +141,11 @@ namespace BelreraSystem.Common
         /// <returns></returns>
         public Encoding GetEncoding(string fileName, Encoding defaultEncoding)
         {
-            //首先以文件方式读入 
-            FileStream fs = new FileStream(fileName, FileMode.Open);
-            Encoding r = GetEncoding(fs, defaultEncoding);
-            //释放文件
-            fs.Close();
-            return r;
+            //首先以文件方式读入，只读并允许他人读写；using 释放文件
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                return GetEncoding(fs, defaultEncoding);
+            }
         }
         /// <summary>
         /// 解决中文乱码问题 获取文件编码
@@ -419,6 +418,11 @@ namespace BelreraSystem.Common
             if (System.IO.File.Exists(strSrcPath))
             {
                 strSavePath = this.GetAbsPath(strSavePath);
+                // 保存路径是目录（GetAbsPath 使其以"\"结尾）时按上载文件名保存
+                if (strSavePath.EndsWith(@"\"))
+                {
+                    strSavePath = System.IO.Path.Combine(strSavePath.TrimEnd('\\'), System.IO.Path.GetFileName(strSrcFileName));
+                }
 
                 if (bAutoCreateFolder && !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(strSavePath)))
                 {
@@ -442,10 +446,17 @@ namespace BelreraSystem.Common
                 {
                     if (bIsImg && strWaterMarkPath.Trim().Length > 0)
                     {
-                        System.Drawing.Bitmap imgSrc = new System.Drawing.Bitmap(objFilerel.Open(System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read));
-                        ImageExtend objImgExt = new ImageExtend();
-                        objImgExt.AddWaterMark(strWaterMarkPath, iWaterMarkPositionType, 0.5f, ref imgSrc);
-                        imgSrc.Save(strSavePath, objImgExt.GetImgFormat(strSavePath));
+                        using (System.IO.FileStream streamSrc = objFilerel.Open(System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+                        using (System.Drawing.Bitmap bmpSrc = new System.Drawing.Bitmap(streamSrc))
+                        {
+                            System.Drawing.Bitmap imgSrc = bmpSrc;
+                            ImageExtend objImgExt = new ImageExtend();
+                            objImgExt.AddWaterMark(strWaterMarkPath, iWaterMarkPositionType, 0.5f, ref imgSrc);
+                            using (imgSrc)
+                            {
+                                imgSrc.Save(strSavePath, objImgExt.GetImgFormat(strSavePath));
+                            }
+                        }
                     }
                     else
                     {
@@ -502,6 +513,11 @@ namespace BelreraSystem.Common
             if (strSrcFileName.Length > 0)
             {
                 strSavePath = this.GetAbsPath(strSavePath);
+                // 保存路径是目录（GetAbsPath 使其以"\"结尾）时按上载文件名保存
+                if (strSavePath.EndsWith(@"\"))
+                {
+                    strSavePath = System.IO.Path.Combine(strSavePath.TrimEnd('\\'), System.IO.Path.GetFileName(strSrcFileName));
+                }
                 if (bAutoCreateFolder && !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(strSavePath)))
                 {
                     System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(strSavePath));
@@ -523,10 +539,16 @@ namespace BelreraSystem.Common
                     {
                         // The posted stream is decoded as a bitmap. The save format comes from the
                         // save path's extension, not from the source file.
-                        System.Drawing.Bitmap imgSrc = new System.Drawing.Bitmap(fileUpload.PostedFile.InputStream);
-                        ImageExtend objImgExt = new ImageExtend();
-                        objImgExt.AddWaterMark(strWaterMarkPath, iWaterMarkPositionType, 0.5f, ref imgSrc);
-                        imgSrc.Save(strSavePath, objImgExt.GetImgFormat(strSavePath));
+                        using (System.Drawing.Bitmap bmpSrc = new System.Drawing.Bitmap(fileUpload.PostedFile.InputStream))
+                        {
+                            System.Drawing.Bitmap imgSrc = bmpSrc;
+                            ImageExtend objImgExt = new ImageExtend();
+                            objImgExt.AddWaterMark(strWaterMarkPath, iWaterMarkPositionType, 0.5f, ref imgSrc);
+                            using (imgSrc)
+                            {
+                                imgSrc.Save(strSavePath, objImgExt.GetImgFormat(strSavePath));
+                            }
+                        }
                     }
                     else
                     {

@@ -105,6 +105,7 @@ namespace BelreraSystem.Common
                 g.SmoothingMode = SmoothingMode.HighQuality;
                 Rectangle dr = new Rectangle(0, 0, fitWidth, fitheight);
                 g.DrawImage(picSrc, dr, 0, 0, oldWidth, oldheight, GraphicsUnit.Pixel);
+                g.Dispose();
                 // The caller's source bitmap is disposed here and cannot be used after this call.
                 picSrc.Dispose();
 
@@ -131,6 +132,11 @@ namespace BelreraSystem.Common
                             break;
                         }
                     }
+                    // 没有该扩展名的编码器时，用 GetImgFormat 所得格式（默认 JPEG）的编码器
+                    if (thisInfo == null)
+                    {
+                        thisInfo = Array.Find(encoders, enc => enc.FormatID == imgFormat.Guid);
+                    }
                     //设置参数
                     EncoderParameters ep = new EncoderParameters(1);
                     // The quality is expected to be 1 to 100 and is passed to the encoder as a
@@ -142,8 +148,12 @@ namespace BelreraSystem.Common
                     picCopy.Save(ms, thisInfo, ep);
                 }
                 // Reload from the encoded stream so the returned bitmap carries the compression
-                // just applied. GDI+ needs the stream to stay open while this bitmap is in use.
-                picCopy = new Bitmap(ms);
+                // just applied, read from the start of the stream. GDI+ needs the stream to stay
+                // open while this bitmap is in use.
+                ms.Seek(0, SeekOrigin.Begin);
+                Bitmap picEncoded = new Bitmap(ms);
+                picCopy.Dispose();
+                picCopy = picEncoded;
             }
             catch (Exception ex)
             {
@@ -178,8 +188,8 @@ namespace BelreraSystem.Common
                 }
 
                 strSaveFolder = fs.GetAbsPath(strSaveFolder);
-                // Only the parent of the given folder is checked. When it does not exist, or the
-                // folder is blank, the source file's folder is used.
+                // GetAbsPath ends a folder with "\", so this checks the folder itself. When it does
+                // not exist, or the folder is blank, the source file's folder is used.
                 if (strSaveFolder.Trim().Length == 0 || !Directory.Exists(Path.GetDirectoryName(strSaveFolder)))
                 {
                     strSaveFolder = Path.GetDirectoryName(strSrcImgFullPath);
@@ -233,8 +243,9 @@ namespace BelreraSystem.Common
             // margin.
             int iMaxDrawStringHeight = 20;
 
-            // A string with no characters gives a zero width, which Bitmap rejects.
-            Bitmap bitMap = new Bitmap(iMaxDrawStringWidth, 22);
+            // A string with no characters gives a zero width, which Bitmap rejects, so the canvas is
+            // at least 1 pixel wide; a background image replaces it below.
+            Bitmap bitMap = new Bitmap(Math.Max(iMaxDrawStringWidth, 1), 22);
             Graphics g = Graphics.FromImage(bitMap);
             // A white background applies only when no background image is used.
             g.Clear(Color.White);
@@ -243,6 +254,8 @@ namespace BelreraSystem.Common
             {
                 // A background image replaces the canvas, so the output takes that image's size
                 // and the text is positioned against it.
+                g.Dispose();
+                bitMap.Dispose();
                 bitMap = new Bitmap(strBgImgPath);
                 g = Graphics.FromImage(bitMap);
             }
@@ -268,8 +281,10 @@ namespace BelreraSystem.Common
                     y2 = rand.Next(bitMap.Height);
                     // Light colours (180 to 255) keep the noise behind the darker text, whose
                     // colours are 0 to 127.
-                    g.DrawLine(new Pen(Color.FromArgb(rand.Next(180, 256), rand.Next(180, 256), rand.Next(180, 256))),
-                        x1, y1, x2, y2);
+                    using (Pen pen = new Pen(Color.FromArgb(rand.Next(180, 256), rand.Next(180, 256), rand.Next(180, 256))))
+                    {
+                        g.DrawLine(pen, x1, y1, x2, y2);
+                    }
                 }
             }
 
@@ -468,6 +483,7 @@ namespace BelreraSystem.Common
             gImg.Dispose();
             g.Dispose();
             imgMask.Dispose();
+            bmp.Dispose();
 
             #endregion
         }
@@ -516,12 +532,16 @@ namespace BelreraSystem.Common
             // Empty input is returned unchanged.
             if (byteImgData.Length > 0)
             {
-                Bitmap bmpAddWater = new Bitmap(new MemoryStream(byteImgData));
-                AddWaterMark(strWaterMarkPath, iImgPosition, iOpacity, ref bmpAddWater);
-                MemoryStream stm = new MemoryStream();
-                // The output format follows strFileName's extension, defaulting to JPEG.
-                bmpAddWater.Save(stm, GetImgFormat(strFileName));
-                byteAddWater = stm.ToArray();
+                using (Bitmap bmpSrc = new Bitmap(new MemoryStream(byteImgData)))
+                {
+                    Bitmap bmpAddWater = bmpSrc;
+                    AddWaterMark(strWaterMarkPath, iImgPosition, iOpacity, ref bmpAddWater);
+                    MemoryStream stm = new MemoryStream();
+                    // The output format follows strFileName's extension, defaulting to JPEG.
+                    bmpAddWater.Save(stm, GetImgFormat(strFileName));
+                    byteAddWater = stm.ToArray();
+                    bmpAddWater.Dispose();
+                }
             }
             return byteAddWater;
         }

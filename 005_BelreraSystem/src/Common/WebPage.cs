@@ -78,7 +78,7 @@ namespace BelreraSystem.Common
 
             if (strUrl.Length > 0)
             {
-                strScript += "window.location.href='" + strUrl + "';";
+                strScript += "window.location.href='" + HttpUtility.JavaScriptStringEncode(strUrl) + "';";
             }
             WebPage.JsRun(page, strScript);
         }
@@ -92,7 +92,8 @@ namespace BelreraSystem.Common
         {
             if (strJsCode.Trim().Length > 0)
             {
-                page.ClientScript.RegisterStartupScript(page.GetType(), "", "<script language='javascript'>" + strJsCode + "</script>");
+                // 以代码本身为键，同一请求中的不同脚本都输出
+                page.ClientScript.RegisterStartupScript(page.GetType(), strJsCode, "<script language='javascript'>" + strJsCode + "</script>");
             }
         }
         #endregion

@@ -284,7 +284,8 @@ namespace BelreraSystem.DBManager
 
             if (RegExp.RegCheck("(Provider)([ \\t]*)(=)([ \\t]*)(Microsoft\\.Jet\\.OLEDB\\.4\\.0|vfpoledb\\.1)([ \\t]*)(;|$| |\\t)", strConnString))
             {
-                string strRegx = "(Data)([ \\t]+)(Source)([ \\t]*)(=)([ \\t]*)(.*?)([ \\t]*)(;|$| |\\t)";
+                // 路径可含空格，到 ";" 或结尾为止
+                string strRegx = "(Data)([ \\t]+)(Source)([ \\t]*)(=)([ \\t]*)(.*?)([ \\t]*)(;|$)";
 
                 string strDbPath = RegExp.RegMatch(strRegx, strConnString, "$7", true);
 
@@ -485,15 +486,16 @@ namespace BelreraSystem.DBManager
                     }
                 }
 
-                OleDbDataReader odr = Cmd.ExecuteReader();
-                if (odr.Read())
+                using (OleDbDataReader odr = Cmd.ExecuteReader())
                 {
-                    for (int i = 0; i < odr.FieldCount; i++)
+                    if (odr.Read())
                     {
-                        itemRet.Add(odr.GetName(i), odr.GetValue(i));
+                        for (int i = 0; i < odr.FieldCount; i++)
+                        {
+                            itemRet.Add(odr.GetName(i), odr.GetValue(i));
+                        }
                     }
                 }
-                odr.Dispose();
             }
             catch (Exception ex)
             {
