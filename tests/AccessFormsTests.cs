@@ -121,6 +121,7 @@ namespace ElviLin.Tests
                 add.Show(search);
                 Field<TextBox>(add, "USER_NAME").Text = "赵六";
                 Field<TextBox>(add, "USER_PWD").Text = "pw";
+                Field<TextBox>(add, "USER_PWD_again").Text = "pw";
                 ComboBox company = Field<ComboBox>(add, "USER_COMPANY");
                 ComboBox dept = Field<ComboBox>(add, "USER_DEPT");
                 company.SelectedIndex = 2;
@@ -156,6 +157,12 @@ namespace ElviLin.Tests
                 Assert.Equal("所输入 [姓名]", errors.GetError(Field<Label>(add, "label_USER_NAME")));
 
                 Field<TextBox>(add, "USER_NAME").Text = "孙七";
+                Field<TextBox>(add, "USER_PWD").Text = "a";
+                Field<TextBox>(add, "USER_PWD_again").Text = "b";
+                Assert.Equal("输入信息不正确", ClickThroughMessage(submit));
+                Assert.Equal("再次输入 [密码", errors.GetError(Field<Label>(add, "label_USER_PWD_again")));
+
+                Field<TextBox>(add, "USER_PWD_again").Text = "a";
                 Assert.Equal("输入信息不正确", ClickThroughMessage(submit));
                 Assert.Equal("所输入 [公司]", errors.GetError(Field<Label>(add, "label_USER_COMPANY")));
                 using (Access access = new Access())

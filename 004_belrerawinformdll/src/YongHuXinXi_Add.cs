@@ -54,7 +54,7 @@ namespace belrera_winform_dll
         {
             this.bIsEdit = true;
             this.strReq_USER_ID = DBString.ConvertInSql(strUSER_ID);
-            this.strReq_USER_NAME = DBString.ConvertInSql(strUSER_NAME);
+            this.strReq_USER_NAME = strUSER_NAME;
             this.Initialize();
         }
 
@@ -105,7 +105,7 @@ namespace belrera_winform_dll
                         this.USER_PWD_again.Text = recordData["USER_PWD"].ToString();
                         if (recordData["USER_BIRTHDAY"].ToString().Length > 0)
                         {
-                            this.USER_BIRTHDAY.Text = recordData["USER_BIRTHDAY"].FormatDateTime("yyyy-MM-dd hh:mm:ss");
+                            this.USER_BIRTHDAY.Text = recordData["USER_BIRTHDAY"].FormatDateTime("yyyy-MM-dd HH:mm:ss");
                         }
                         this.USER_PHOTO.Text = recordData["USER_PHOTO"].ToString();
                         int length = recordData["USER_PHOTO"].ToString().Length;
@@ -178,7 +178,7 @@ namespace belrera_winform_dll
             bool flag = true;
             this.errorProvider.SetError(this.label_USER_PWD_again, "");
             string text = this.USER_PWD_again.Text;
-            if ((text.Length < 0) || (text.Length > 50))
+            if ((text.Length < 0) || (text.Length > 50) || (text != this.USER_PWD.Text))
             {
                 this.errorProvider.SetError(this.label_USER_PWD_again, "再次输入 [密码");
                 flag = false;
@@ -329,23 +329,28 @@ namespace belrera_winform_dll
                         if ((this.USER_PHOTO.Text.Length > 0) && (this.USER_PHOTO.Text.IndexOf(@":\") > 0))
                         {
                             item2["USER_PHOTO"] = str3 + MathExtend.NumToStrJZ("datetime", 0x24) + Path.GetExtension(this.USER_PHOTO.Text);
+                            string path = "";
                             if (this.bIsEdit)
                             {
-                                string path = recordData["USER_PHOTO"].ToString();
+                                path = recordData["USER_PHOTO"].ToString();
                                 if (path.Length > 0)
                                 {
                                     item2["USER_PHOTO"] = sys.RemoveExtName(path) + Path.GetExtension(this.USER_PHOTO.Text);
-                                    File.Delete(sys.GetAbsPath(path));
                                 }
                             }
                             sys.UploadFile(this.USER_PHOTO.Text, false, item2["USER_PHOTO"].ToString(), allowExt, maxSize, true, true, watermark, 9);
+                            // 新文件保存成功后再删除原有的文件（同名时已被覆盖）
+                            if (path.Length > 0 && !string.Equals(sys.GetAbsPath(path), sys.GetAbsPath(item2["USER_PHOTO"].ToString()), StringComparison.OrdinalIgnoreCase))
+                            {
+                                File.Delete(sys.GetAbsPath(path));
+                            }
                         }
                         item2["USER_COMPANY"] = this.USER_COMPANY.SelectedValue;
                         item2["USER_DEPT"] = this.USER_DEPT.SelectedValue;
                         item2["USER_INFO"] = this.USER_INFO.Text;
                         if (this.bIsEdit)
                         {
-                            access.Update(item2, "USER", "[USER_ID] = " + Convert.ToInt64(this.strReq_USER_ID) + @" and [USER_NAME] = '" + this.strReq_USER_NAME + @"'");
+                            access.Update(item2, "USER", "[USER_ID] = " + Convert.ToInt64(this.strReq_USER_ID) + @" and [USER_NAME] = '" + DBString.ConvertInSql(this.strReq_USER_NAME) + @"'");
                         }
                         else
                         {
@@ -551,7 +556,7 @@ namespace belrera_winform_dll
             this.USER_BIRTHDAY.Size = new System.Drawing.Size(565, 21);
             this.USER_BIRTHDAY.TabIndex = 3;
             this.USER_BIRTHDAY.Validated += new System.EventHandler(this.USER_BIRTHDAY_Validated);
-            this.USER_BIRTHDAY.CustomFormat = "yyyy-MM-dd hh:mm:ss";
+            this.USER_BIRTHDAY.CustomFormat = "yyyy-MM-dd HH:mm:ss";
             this.USER_BIRTHDAY.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             // 
             // label_USER_PHOTO
