@@ -63,7 +63,7 @@ namespace ElviLin.Tests
 
         Model_USER AddUser(string strName, string strPhoto = "", byte[] photos2 = null)
         {
-            bll.Add(new Model_USER { USER_NAME = strName, USER_NATION = 2, USER_COUNTRY = 1, USER_PROVINCE = 2, USER_PHOTO = strPhoto, USER_PHOTOS2 = photos2 });
+            bll.Add(new Model_USER { USER_NAME = strName, USER_PWD = "pw_" + strName, USER_NATION = 2, USER_COUNTRY = 1, USER_PROVINCE = 2, USER_PHOTO = strPhoto, USER_PHOTOS2 = photos2 });
             return bll.GetModelList("USER_NAME = '" + strName + "'").Single();
         }
 
@@ -87,6 +87,7 @@ namespace ElviLin.Tests
             Assert.Contains("<a href='YongHuXinXi_add.aspx' target='_blank'> 新增 </a>", strHtml);
             Assert.Matches("列表10</span>.*?回族.*?中国.*?广东", strHtml.Replace("\n", " "));
             Assert.DoesNotContain("列表0<", strHtml);
+            Assert.DoesNotContain("pw_列表10", strHtml);
 
             strHtml = browser.Post(new Dictionary<string, string>(), "GridView1", "Page$2");
             Assert.Contains("列表0<", strHtml);
@@ -107,6 +108,9 @@ namespace ElviLin.Tests
             Assert.DoesNotContain("列表删除<", browser.Html);
             Assert.False(bll.Exists(doomed.USER_ID, "列表删除"));
             Assert.False(File.Exists(Path.Combine(host.SiteDir, strPhoto)));
+
+            AddUser("列表引号", "upload/o'neil.png");
+            Assert.Contains("<img src='upload/o&#39;neil.png'>", browser.Get("YongHuXinXi_list.aspx"));
         }
 
         [Fact]
@@ -118,6 +122,13 @@ namespace ElviLin.Tests
             string strHtml = browser.Post(new Dictionary<string, string> { { "USER_NAME", "查询甲" }, { "btnSearch", "查询" } });
             Assert.Contains("查询甲<", strHtml);
             Assert.DoesNotContain("查询乙<", strHtml);
+
+            browser.Get("YongHuXinXi_search.aspx");
+            strHtml = browser.Post(new Dictionary<string, string> { { "USER_PWD", "pw_查询甲" }, { "btnSearch", "查询" } });
+            Assert.Contains("查询甲<", strHtml);
+            Assert.DoesNotContain("pw_查询甲<", strHtml);
+            browser.Get("YongHuXinXi_search.aspx");
+            Assert.DoesNotContain("查询甲<", browser.Post(new Dictionary<string, string> { { "USER_PWD", "查询甲" }, { "btnSearch", "查询" } }));
 
             browser.Get("YongHuXinXi_search.aspx");
             strHtml = browser.Post(new Dictionary<string, string> { { "USER_COUNTRY", "2" } }, "USER_COUNTRY");
@@ -135,14 +146,15 @@ namespace ElviLin.Tests
         public void Add_UploadsEditsDeletesFilesAndDownloads()
         {
             byte[] photos2 = Png(System.Drawing.Color.White);
-            browser.Get("YongHuXinXi_add.aspx");
+            browser.Get("YongHuXinXi_add.aspx?from=o'neil");
             Assert.Contains("onFocus=\"WdatePicker({dateFmt:&#39;yyyy-MM-dd&#39;})\"", browser.Html);
             browser.Post(new Dictionary<string, string> { { "USER_COUNTRY", "1" } }, "USER_COUNTRY");
             Assert.Contains(">广东</option>", browser.Html);
             string strHtml = browser.Post(
-                new Dictionary<string, string> { { "USER_NAME", "新增甲" }, { "USER_BIRTHDAY", "1999-09-09" }, { "USER_NATION", "1" }, { "USER_PROVINCE", "2" }, { "btnSubmit", "保存" } },
+                new Dictionary<string, string> { { "USER_NAME", "新增甲" }, { "USER_PWD", "pw_新增甲" }, { "USER_BIRTHDAY", "1999-09-09" }, { "USER_NATION", "1" }, { "USER_PROVINCE", "2" }, { "btnSubmit", "保存" } },
                 files: new Dictionary<string, Tuple<string, byte[]>> { { "USER_PHOTO", Tuple.Create("me.png", Png(System.Drawing.Color.Blue)) }, { "USER_PHOTOS2", Tuple.Create("me2.png", photos2) } });
             Assert.Contains("ShowMsg(\"保存数据成功\")", strHtml);
+            Assert.Contains("from=o\\u0027neil')", strHtml);
 
             Model_USER model = bll.GetModelList("USER_NAME = '新增甲'").Single();
             Assert.Equal(new DateTime(1999, 9, 9), model.USER_BIRTHDAY);
@@ -160,8 +172,19 @@ namespace ElviLin.Tests
             string strEdit = "YongHuXinXi_add.aspx?USER_ID=" + model.USER_ID + "&USER_NAME=" + Uri.EscapeDataString("新增甲");
             strHtml = browser.Get(strEdit);
             Assert.Contains("value=\"1999-09-09\"", strHtml);
+            Assert.DoesNotContain("pw_新增甲", strHtml);
             browser.Post(new Dictionary<string, string> { { "USER_EMAIL", "a@b.cn" }, { "btnSubmit", "修改" } });
             Assert.Equal("a@b.cn", bll.GetModel(model.USER_ID, "新增甲").USER_EMAIL);
+            Assert.Equal("pw_新增甲", bll.GetModel(model.USER_ID, "新增甲").USER_PWD);
+
+            browser.Get(strEdit);
+            Assert.Contains("不允许上载该类型文件", browser.Post(new Dictionary<string, string> { { "btnSubmit", "修改" } },
+                files: new Dictionary<string, Tuple<string, byte[]>> { { "USER_PHOTO", Tuple.Create("me.txt", new byte[] { 1 }) } }));
+            Assert.True(File.Exists(strPhotoFile));
+            browser.Get(strEdit);
+            browser.Post(new Dictionary<string, string> { { "btnSubmit", "修改" } },
+                files: new Dictionary<string, Tuple<string, byte[]>> { { "USER_PHOTO", Tuple.Create("new.png", Png(System.Drawing.Color.Green)) } });
+            Assert.True(File.Exists(strPhotoFile));
 
             browser.Get(strEdit);
             browser.Post(new Dictionary<string, string>(), "btn_USER_PHOTOS2_file");
@@ -200,6 +223,7 @@ namespace ElviLin.Tests
             Assert.Matches("lab_USER_COUNTRY_Show\">中国<", strHtml);
             Assert.Matches("lab_USER_PROVINCE_Show\">广东<", strHtml);
             Assert.DoesNotContain("btn_USER_PHOTOS2_file", strHtml);
+            Assert.DoesNotContain("pw_详情甲", strHtml);
 
             byte[] photos2 = Png(System.Drawing.Color.Blue);
             model = AddUser("详情乙", "", photos2);

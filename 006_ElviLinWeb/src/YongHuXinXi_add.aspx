@@ -14,7 +14,7 @@
             <tr><td><asp:Label ID="lab_USER_NAME" runat="server" Text="姓名" /></td><td><asp:TextBox ID="USER_NAME" runat="server" />
                 <asp:RequiredFieldValidator ID="checkEmpty__USER_NAME" runat="server" ControlToValidate="USER_NAME" ErrorMessage="姓名不能为空" Display="Dynamic" Text="*" />
                 <asp:RegularExpressionValidator ID="checkLen__USER_NAME" runat="server" ControlToValidate="USER_NAME" ValidationExpression="^[\s\S]{0,200}$" ErrorMessage="姓名太长" Display="Dynamic" Text="*" /></td></tr>
-            <tr><td><asp:Label ID="lab_USER_PWD" runat="server" Text="密码" /></td><td><asp:TextBox ID="USER_PWD" runat="server" />
+            <tr><td><asp:Label ID="lab_USER_PWD" runat="server" Text="密码" /></td><td><asp:TextBox ID="USER_PWD" runat="server" TextMode="Password" />
                 <asp:RegularExpressionValidator ID="checkLen__USER_PWD" runat="server" ControlToValidate="USER_PWD" ValidationExpression="^[\s\S]{0,50}$" ErrorMessage="密码太长" Display="Dynamic" Text="*" /></td></tr>
             <tr><td><asp:Label ID="lab_USER_EMAIL" runat="server" Text="邮箱" /></td><td><asp:TextBox ID="USER_EMAIL" runat="server" />
                 <asp:RegularExpressionValidator ID="checkLen__USER_EMAIL" runat="server" ControlToValidate="USER_EMAIL" ValidationExpression="^[\s\S]{0,50}$" ErrorMessage="邮箱太长" Display="Dynamic" Text="*" /></td></tr>

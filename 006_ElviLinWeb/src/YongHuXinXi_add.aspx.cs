@@ -130,7 +130,7 @@ namespace ElviLin.Web
                         USER_PHOTO.ToolTip = model.USER_PHOTO.ToString();
                         if (model.USER_PHOTO != null && model.USER_PHOTO.ToString().Length > 0)
                         {
-                            lab_USER_PHOTO_file.Text = "<br><a href='" + model.USER_PHOTO.ToString() + "' target='_blank'> >> 查看 " + model.USER_PHOTO.ToString() + "</a>";
+                            lab_USER_PHOTO_file.Text = "<br><a href='" + HttpUtility.HtmlEncode(model.USER_PHOTO) + "' target='_blank'> >> 查看 " + HttpUtility.HtmlEncode(model.USER_PHOTO) + "</a>";
                             btn_USER_PHOTO_file_del.Text = " >> 删除文件";
                             btn_USER_PHOTO_file_del.CommandArgument = model.USER_PHOTO.ToString();
                         }
@@ -212,17 +212,21 @@ namespace ElviLin.Web
                     if (USER_PHOTO.FileName.Length > 0)
                     {
                         model.USER_PHOTO = strSavePath + MathExtend.NumToStrJZ("datetime", 36) + Path.GetExtension(USER_PHOTO.FileName);
+                        string chgFilePath = "";
                         if (bIsEdit)
                         {
-                            // 删除原有的文件
-                            string chgFilePath = modelExt.USER_PHOTO.ToString();
+                            chgFilePath = modelExt.USER_PHOTO.ToString();
                             if (chgFilePath.Length > 0)
                             {
                                 model.USER_PHOTO = fileSys.RemoveExtName(chgFilePath) + Path.GetExtension(USER_PHOTO.FileName);
-                                File.Delete(fileSys.GetAbsPath(chgFilePath));
                             }
                         }
                         fileSys.UploadFile(USER_PHOTO, false, model.USER_PHOTO.ToString(), strFileAllowExt, intFileMaxSize, true);
+                        // 新文件保存成功后再删除原有的文件（同名时已被覆盖）
+                        if (chgFilePath.Length > 0 && !string.Equals(fileSys.GetAbsPath(chgFilePath), fileSys.GetAbsPath(model.USER_PHOTO), StringComparison.OrdinalIgnoreCase))
+                        {
+                            File.Delete(fileSys.GetAbsPath(chgFilePath));
+                        }
                     }
 
                     if (USER_PHOTOS2.FileBytes.Length > 0)
@@ -273,7 +277,7 @@ namespace ElviLin.Web
             if (bRet)               // 信息保存成功，执行显示后续操作
             {
                 WebPage.JsRun(this, "ShowMsg(\"" + WebPage.FormatJsStr(strMsg) + "\");"
-                    + "try{window.opener.location.reload(); window.close();}catch(e){GoUrl('" + strURL + "')}");
+                    + "try{window.opener.location.reload(); window.close();}catch(e){GoUrl('" + HttpUtility.JavaScriptStringEncode(strURL) + "')}");
             }
             else                    // 信息保存错误，显示提示
             {

@@ -104,7 +104,7 @@ namespace ElviLin.Web
                     strTemp = ""; if (model.USER_PWD != null) strTemp = model.USER_PWD.ToString();
 
 
-                    lab_USER_PWD_Show.Text = WebString.HtmlEncodeExtend(strTemp);
+                    lab_USER_PWD_Show.Text = strTemp.Length > 0 ? "******" : "";     // 密码不明文显示
 
                     strTemp = ""; if (model.USER_EMAIL != null) strTemp = model.USER_EMAIL.ToString();
 

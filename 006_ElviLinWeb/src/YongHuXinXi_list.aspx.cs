@@ -146,7 +146,7 @@ namespace ElviLin.Web
                         if (obj is Label)
                         {	
                             string strText = ((Label)obj).Text;							
-                            ((Label)obj).Text = WebString.HtmlEncodeExtend(strText);
+                            ((Label)obj).Text = strText.Length > 0 ? "******" : "";     // 密码不明文显示
                         }
 
                         obj = e.Row.FindControl("lab_USER_EMAIL_Show");
@@ -170,7 +170,7 @@ namespace ElviLin.Web
                             string strText = ((Label)obj).Text;
                             if (strText.Length > 0)
                             {
-                                strText = "<img src='" + strText + "'>";
+                                strText = "<img src='" + HttpUtility.HtmlEncode(strText) + "'>";
                             }
                             ((Label)obj).Text = strText;
                         }
@@ -181,7 +181,7 @@ namespace ElviLin.Web
                             string strText = ((Label)obj).Text;
                             if (strText.Length > 0)
                             {
-                                strText = "<img src='" + strText + "'>";
+                                strText = "<img src='" + HttpUtility.HtmlEncode(strText) + "'>";
                             }
                             ((Label)obj).Text = strText;
                         }
@@ -282,10 +282,13 @@ namespace ElviLin.Web
 
             #endregion
 
-            modelExt.USER_NAME = ((TextBox)GridView1.Rows[idxRow].FindControl("USER_NAME")).Text;
+            if (modelExt != null)       // 记录可能已被他人删除
+            {
+                modelExt.USER_NAME = ((TextBox)GridView1.Rows[idxRow].FindControl("USER_NAME")).Text;
 
-            BLL_USER bll = new BLL_USER();
-            bll.Update(modelExt);
+                BLL_USER bll = new BLL_USER();
+                bll.Update(modelExt);
+            }
 
             GridView1.EditIndex = -1;
             FillGrid();
@@ -312,8 +315,8 @@ namespace ElviLin.Web
             string abFilePath;
             FileSys fileSys = new FileSys();
             
-            // 删除 USER_PHOTO 文件
-            strFilePath = modelExt.USER_PHOTO.ToString().Trim();
+            // 删除 USER_PHOTO 文件（记录可能已被他人删除）
+            strFilePath = modelExt != null ? modelExt.USER_PHOTO.ToString().Trim() : "";
             if (strFilePath.Length > 0)
             {
                 abFilePath = fileSys.GetAbsPath(strFilePath);

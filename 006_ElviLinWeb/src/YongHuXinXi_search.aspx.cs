@@ -171,7 +171,8 @@ namespace ElviLin.Web
 
             if (USER_PWD.Text.Length > 0)
             {
-                strWhere = strWhere + " And [USER_PWD] like '%" + USER_PWD.Text.Replace("'", "''") + "%' ";
+                // 密码只按整串匹配，不能按片段试探
+                strWhere = strWhere + " And [USER_PWD] = '" + USER_PWD.Text.Replace("'", "''") + "' ";
             }
 
             if (USER_EMAIL.Text.Length > 0)
@@ -322,7 +323,7 @@ namespace ElviLin.Web
                     if (obj5 is Label)
                     {
                         string strTemp = ((Label)obj5).Text;
-                        ((Label)obj5).Text = WebString.HtmlEncodeExtend(strTemp);
+                        ((Label)obj5).Text = strTemp.Length > 0 ? "******" : "";     // 密码不明文显示
                     }
 
 
@@ -456,9 +457,12 @@ namespace ElviLin.Web
             // Update the values.
             BLL_USER bll = new BLL_USER();
             Model_USER model = bll.GetModel(prikeyUSER_ID, prikeyUSER_NAME);
-            model.USER_NAME = ((TextBox)GridView1.Rows[iIndex].FindControl("USER_NAME")).Text;
+            if (model != null)      // 记录可能已被他人删除
+            {
+                model.USER_NAME = ((TextBox)GridView1.Rows[iIndex].FindControl("USER_NAME")).Text;
 
-            bll.Update(model);
+                bll.Update(model);
+            }
 
             #endregion
 
@@ -484,7 +488,8 @@ namespace ElviLin.Web
             string strFileNamePath3 = "", strFileNameAbsPath3 = "";
             FileSys fileSys = new FileSys();
 
-            strFileNamePath3 = model.USER_PHOTO.ToString().Trim();
+            // 记录可能已被他人删除
+            if (model != null) strFileNamePath3 = model.USER_PHOTO.ToString().Trim();
             if (strFileNamePath3.Length > 0)
             {
                 #region 针对附属文件是以常规文件形式存放的情况：将数据库保存的附属文件路径改为绝对物理路径
