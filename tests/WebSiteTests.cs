@@ -18,7 +18,7 @@ namespace ElviLin.Tests
 
         public WebHost()
         {
-            string strWeb = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(WebHost).Assembly.Location), "../../../../006_ElviLinWeb"));
+            string strWeb = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(WebHost).Assembly.Location), "../../../../ElviLin.Web"));
             SiteDir = Path.Combine(strWeb, "src");
             string strRun = Path.Combine(strWeb, "run");
             Directory.CreateDirectory(Path.Combine(strRun, "logs"));

@@ -12,7 +12,7 @@ mkdir -p "$run/logs" "$run/tmp" "$here/src/App_Data"
 export MONO_IOMAP=all
 pids=()
 trap 'kill "${pids[@]}" 2>/dev/null' EXIT
-mono "$top/stubs/SqlServer/bin/Debug/net48/SqlServerStandIn.exe" 51433 "$here/src/App_Data/ElviLin.db" "$top/001_ElviLinDAL/ElviLin.sql" &
+mono "$top/stubs/SqlServer/bin/Debug/net48/SqlServerStandIn.exe" 51433 "$here/src/App_Data/ElviLin.db" "$top/ElviLin.DAL/ElviLin.sql" &
 pids+=($!)
 fastcgi-mono-server4 /applications=/:"$here/src" /socket=tcp:127.0.0.1:9000 &
 pids+=($!)
