@@ -1,9 +1,3 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
-
 namespace belrera_winform_dll
 {
     using System;
@@ -64,8 +58,8 @@ namespace belrera_winform_dll
             if (this.bIsEdit)
             {
                 string strSql = "select * from [USER] where [USER_ID] = @USER_ID and [USER_NAME] = @USER_NAME";
-                OleDbParameter[] paramaters = new OleDbParameter[] { new OleDbParameter("@USER_ID", this.strReq_USER_ID), new OleDbParameter("@USER_NAME", this.strReq_USER_NAME) };
-                item = dbManager.Read(strSql, paramaters);
+                OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@USER_ID", this.strReq_USER_ID), new OleDbParameter("@USER_NAME", this.strReq_USER_NAME) };
+                item = dbManager.Read(strSql, parameters);
             }
             return item;
         }
@@ -91,14 +85,11 @@ namespace belrera_winform_dll
                     }
                     try
                     {
-                        string str2;
-                        string str3;
                         if (recordData.ContainsKey("USER_COMPANY") && (recordData["USER_COMPANY"].ToString().Length > 0))
                         {
-                            str2 = "";
-                            str2 = " Where [COMPANY_ID]=" + recordData["USER_COMPANY"].ToString() + "";
-                            str3 = "select [DEPARTMENT_NAME], [DEPARTMENT_ID] from [DEPARTMENT] " + str2;
-                            access.FillListControl(this.USER_DEPT, str3, "DEPARTMENT_NAME", "DEPARTMENT_ID", "--请选择--", "");
+                            string strWhere = " Where [COMPANY_ID]=" + recordData["USER_COMPANY"].ToString() + "";
+                            strSql = "select [DEPARTMENT_NAME], [DEPARTMENT_ID] from [DEPARTMENT] " + strWhere;
+                            access.FillListControl(this.USER_DEPT, strSql, "DEPARTMENT_NAME", "DEPARTMENT_ID", "--请选择--", "");
                         }
                         this.USER_NAME.Text = recordData["USER_NAME"].ToString();
                         this.USER_PWD.Text = recordData["USER_PWD"].ToString();
@@ -108,7 +99,6 @@ namespace belrera_winform_dll
                             this.USER_BIRTHDAY.Text = recordData["USER_BIRTHDAY"].FormatDateTime("yyyy-MM-dd HH:mm:ss");
                         }
                         this.USER_PHOTO.Text = recordData["USER_PHOTO"].ToString();
-                        int length = recordData["USER_PHOTO"].ToString().Length;
                         this.USER_COMPANY.SelectedValue = recordData["USER_COMPANY"];
                         this.USER_DEPT.SelectedValue = recordData["USER_DEPT"];
                         this.USER_INFO.Text = recordData["USER_INFO"].ToString();
@@ -133,20 +123,20 @@ namespace belrera_winform_dll
 
         private bool CheckInputData_USER_NAME()
         {
-            bool flag = true;
+            bool bRet = true;
             this.errorProvider.SetError(this.label_USER_NAME, "");
             string text = this.USER_NAME.Text;
             if (text.Length == 0)
             {
                 this.errorProvider.SetError(this.label_USER_NAME, "不允许为空值");
-                flag = false;
+                bRet = false;
             }
             if ((text.Length < 1) || (text.Length > 200))
             {
                 this.errorProvider.SetError(this.label_USER_NAME, "所输入 [姓名]");
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private void USER_PWD_Validated(object sender, EventArgs e)
@@ -157,15 +147,15 @@ namespace belrera_winform_dll
 
         private bool CheckInputData_USER_PWD()
         {
-            bool flag = true;
+            bool bRet = true;
             this.errorProvider.SetError(this.label_USER_PWD, "");
             string text = this.USER_PWD.Text;
             if ((text.Length < 0) || (text.Length > 50))
             {
                 this.errorProvider.SetError(this.label_USER_PWD, "所输入 [密码]");
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private void USER_PWD_again_Validated(object sender, EventArgs e)
@@ -175,15 +165,15 @@ namespace belrera_winform_dll
         //确认密码输入
         private bool CheckInputData_again_USER_PWD()
         {
-            bool flag = true;
+            bool bRet = true;
             this.errorProvider.SetError(this.label_USER_PWD_again, "");
             string text = this.USER_PWD_again.Text;
             if ((text.Length < 0) || (text.Length > 50) || (text != this.USER_PWD.Text))
             {
                 this.errorProvider.SetError(this.label_USER_PWD_again, "再次输入 [密码");
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private void USER_BIRTHDAY_Validated(object sender, EventArgs e)
@@ -193,20 +183,20 @@ namespace belrera_winform_dll
 
         private bool CheckInputData_USER_BIRTHDAY()
         {
-            bool flag = true;
+            bool bRet = true;
             this.errorProvider.SetError(this.label_USER_BIRTHDAY, "");
             string text = this.USER_BIRTHDAY.Text;
-            if ((text.Length < 0) || (text.Length > 0x17))
+            if ((text.Length < 0) || (text.Length > 23))
             {
                 this.errorProvider.SetError(this.label_USER_BIRTHDAY, "所输入 [生日]");
-                flag = false;
+                bRet = false;
             }
             if (!RegExp.RegCheck(@"^(\d{4}[\-]?\d{1,2}[\-]?\d{1,2})|(\d{1,2}[:]?\d{1,2}[:]?\d{1,2})$", text))
             {
                 this.errorProvider.SetError(this.label_USER_BIRTHDAY, "所输入 [生日]");
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private void USER_PHOTO_Validated(object sender, EventArgs e)
@@ -216,15 +206,15 @@ namespace belrera_winform_dll
 
         private bool CheckInputData_USER_PHOTO()
         {
-            bool flag = true;
+            bool bRet = true;
             this.errorProvider.SetError(this.label_USER_PHOTO, "");
             string text = this.USER_PHOTO.Text;
             if ((text.Length < 0) || (text.Length > 0xffff))
             {
                 this.errorProvider.SetError(this.label_USER_PHOTO, "所输入 [相片]");
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private void USER_COMPANY_Validated(object sender, EventArgs e)
@@ -234,7 +224,7 @@ namespace belrera_winform_dll
 
         private bool CheckInputData_USER_COMPANY()
         {
-            bool flag = true;
+            bool bRet = true;
             this.errorProvider.SetError(this.label_USER_COMPANY, "");
             string text = "";
             if (USER_COMPANY.SelectedValue != null)
@@ -244,14 +234,14 @@ namespace belrera_winform_dll
             if ((text.Length < 0) || (text.Length > 10))
             {
                 this.errorProvider.SetError(this.label_USER_COMPANY, "所输入 [公司]");
-                flag = false;
+                bRet = false;
             }
             if (!RegExp.RegCheck(@"^[\d]+$", text))
             {
                 this.errorProvider.SetError(this.label_USER_COMPANY, "所输入 [公司]");
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private void USER_DEPT_Validated(object sender, EventArgs e)
@@ -261,7 +251,7 @@ namespace belrera_winform_dll
 
         private bool CheckInputData_USER_DEPT()
         {
-            bool flag = true;
+            bool bRet = true;
             this.errorProvider.SetError(this.label_USER_DEPT, "");
             string text = "";
             if( USER_DEPT.SelectedValue != null)
@@ -272,14 +262,14 @@ namespace belrera_winform_dll
             if ((text.Length < 0) || (text.Length > 10))
             {
                 this.errorProvider.SetError(this.label_USER_DEPT, "所输入 [部门]");
-                flag = false;
+                bRet = false;
             }
             if (!RegExp.RegCheck(@"^[\d]+$", text))
             {
                 this.errorProvider.SetError(this.label_USER_DEPT, "所输入 [部门]");
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private void USER_INFO_Validated(object sender, EventArgs e)
@@ -289,26 +279,26 @@ namespace belrera_winform_dll
 
         private bool CheckInputData_USER_INFO()
         {
-            bool flag = true;
+            bool bRet = true;
             this.errorProvider.SetError(this.label_USER_INFO, "");
             string text = this.USER_INFO.Text;
             if ((text.Length < 0) || (text.Length > 0xffff))
             {
                 this.errorProvider.SetError(this.label_USER_INFO, "所输入 [用户信");
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private bool CheckInputData()
         {
-            return (((((((this.CheckInputData_USER_NAME() && this.CheckInputData_USER_PWD()) && this.CheckInputData_again_USER_PWD()) && this.CheckInputData_USER_BIRTHDAY()) && this.CheckInputData_USER_PHOTO()) && this.CheckInputData_USER_COMPANY()) && this.CheckInputData_USER_DEPT()) && this.CheckInputData_USER_INFO());
+            return this.CheckInputData_USER_NAME() && this.CheckInputData_USER_PWD() && this.CheckInputData_again_USER_PWD() && this.CheckInputData_USER_BIRTHDAY() && this.CheckInputData_USER_PHOTO() && this.CheckInputData_USER_COMPANY() && this.CheckInputData_USER_DEPT() && this.CheckInputData_USER_INFO();
         }
 
         private void SaveData()
         {
-            bool flag = false;
-            string str = "";
+            bool bRet = false;
+            string strMsg = "";
             if (this.CheckInputData())
             {
                 using (Access access = new Access())
@@ -316,68 +306,68 @@ namespace belrera_winform_dll
                     try
                     {
                         SortedItem recordData = this.GetRecordData(access);
-                        FileSys sys = new FileSys();
-                        string str3 = WebPage.GetConfig("belreraSavePath");
+                        FileSys fileSys = new FileSys();
+                        string strSavePath = WebPage.GetConfig("belreraSavePath");
                         string watermark = WebPage.GetConfig("belreraWaterMarkPath");
                         string allowExt = WebPage.GetConfig("belreraAllowExt");
-                        int maxSize = Convert.ToInt32(WebPage.GetConfig("belreraMaxSize")); ;
+                        int maxSize = Convert.ToInt32(WebPage.GetConfig("belreraMaxSize"));
 
-                        SortedItem item2 = new SortedItem();
-                        item2["USER_NAME"] = this.USER_NAME.Text;
-                        item2["USER_PWD"] = this.USER_PWD.Text;
-                        item2["USER_BIRTHDAY"] = this.USER_BIRTHDAY.Text;
+                        SortedItem item = new SortedItem();
+                        item["USER_NAME"] = this.USER_NAME.Text;
+                        item["USER_PWD"] = this.USER_PWD.Text;
+                        item["USER_BIRTHDAY"] = this.USER_BIRTHDAY.Text;
                         if ((this.USER_PHOTO.Text.Length > 0) && (this.USER_PHOTO.Text.IndexOf(@":\") > 0))
                         {
-                            item2["USER_PHOTO"] = str3 + MathExtend.NumToStrJZ("datetime", 0x24) + Path.GetExtension(this.USER_PHOTO.Text);
+                            item["USER_PHOTO"] = strSavePath + MathExtend.NumToStrJZ("datetime", 36) + Path.GetExtension(this.USER_PHOTO.Text);
                             string path = "";
                             if (this.bIsEdit)
                             {
                                 path = recordData["USER_PHOTO"].ToString();
                                 if (path.Length > 0)
                                 {
-                                    item2["USER_PHOTO"] = sys.RemoveExtName(path) + Path.GetExtension(this.USER_PHOTO.Text);
+                                    item["USER_PHOTO"] = fileSys.RemoveExtName(path) + Path.GetExtension(this.USER_PHOTO.Text);
                                 }
                             }
-                            sys.UploadFile(this.USER_PHOTO.Text, false, item2["USER_PHOTO"].ToString(), allowExt, maxSize, true, true, watermark, 9);
+                            fileSys.UploadFile(this.USER_PHOTO.Text, false, item["USER_PHOTO"].ToString(), allowExt, maxSize, true, true, watermark, (int)ENUM_ImgPosition.ipCenter);
                             // 新文件保存成功后再删除原有的文件（同名时已被覆盖）
-                            if (path.Length > 0 && !string.Equals(sys.GetAbsPath(path), sys.GetAbsPath(item2["USER_PHOTO"].ToString()), StringComparison.OrdinalIgnoreCase))
+                            if (path.Length > 0 && !string.Equals(fileSys.GetAbsPath(path), fileSys.GetAbsPath(item["USER_PHOTO"].ToString()), StringComparison.OrdinalIgnoreCase))
                             {
-                                File.Delete(sys.GetAbsPath(path));
+                                File.Delete(fileSys.GetAbsPath(path));
                             }
                         }
-                        item2["USER_COMPANY"] = this.USER_COMPANY.SelectedValue;
-                        item2["USER_DEPT"] = this.USER_DEPT.SelectedValue;
-                        item2["USER_INFO"] = this.USER_INFO.Text;
+                        item["USER_COMPANY"] = this.USER_COMPANY.SelectedValue;
+                        item["USER_DEPT"] = this.USER_DEPT.SelectedValue;
+                        item["USER_INFO"] = this.USER_INFO.Text;
                         if (this.bIsEdit)
                         {
-                            access.Update(item2, "USER", "[USER_ID] = " + Convert.ToInt64(this.strReq_USER_ID) + @" and [USER_NAME] = '" + DBString.ConvertInSql(this.strReq_USER_NAME) + @"'");
+                            access.Update(item, "USER", "[USER_ID] = " + Convert.ToInt64(this.strReq_USER_ID) + @" and [USER_NAME] = '" + DBString.ConvertInSql(this.strReq_USER_NAME) + @"'");
                         }
                         else
                         {
-                            access.Insert(item2, "USER");
+                            access.Insert(item, "USER");
                         }
-                        str = "保存数据成功";
-                        flag = true;
+                        strMsg = "保存数据成功";
+                        bRet = true;
                     }
                     catch (Exception exception)
                     {
-                        str = "保存数据时出错：" + exception.Message;
+                        strMsg = "保存数据时出错：" + exception.Message;
                     }
 
                 }
             }
             else
             {
-                str = "输入信息不正确";
+                strMsg = "输入信息不正确";
             }
-            if (str.Length > 0)
+            if (strMsg.Length > 0)
             {
-                MessageBox.Show(str, "出错提示：");
+                MessageBox.Show(strMsg, "出错提示：");
             }
-            if (flag)
+            if (bRet)
             {
-                ((YongHuXinXi_Search)base.Owner).FillGrid();
-                base.Close();
+                ((YongHuXinXi_Search)this.Owner).FillGrid();
+                this.Close();
             }
         }
 
@@ -395,9 +385,8 @@ namespace belrera_winform_dll
             {
                 using (Access access = new Access())
                 {
-                    string limit = "";
-                    limit = " Where [COMPANY_ID]=" + USER_COMPANY.SelectedValue + "";
-                    string strSql = "select [DEPARTMENT_NAME], [DEPARTMENT_ID] from [DEPARTMENT] " + limit;
+                    string strWhere = " Where [COMPANY_ID]=" + USER_COMPANY.SelectedValue + "";
+                    string strSql = "select [DEPARTMENT_NAME], [DEPARTMENT_ID] from [DEPARTMENT] " + strWhere;
                     access.FillListControl(this.USER_DEPT, strSql, "DEPARTMENT_NAME", "DEPARTMENT_ID", "--请选择--", "");
                 }
             }
