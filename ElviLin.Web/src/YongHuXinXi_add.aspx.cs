@@ -232,7 +232,7 @@ namespace ElviLin.Web
                     if (USER_PHOTOS2.FileBytes.Length > 0)
                     {
                         ImageExtend iMarkBmp = new ImageExtend();
-                        model.USER_PHOTOS2 = iMarkBmp.AddWaterMark(strWaterMarkPath, 9, 0.5f, USER_PHOTOS2.FileBytes, USER_PHOTOS2.FileName);
+                        model.USER_PHOTOS2 = iMarkBmp.AddWaterMark(strWaterMarkPath, (int)ENUM_ImgPosition.ipCenter, 0.5f, USER_PHOTOS2.FileBytes, USER_PHOTOS2.FileName);
                     }
 
                     if (USER_NATION.Text.Length > 0)

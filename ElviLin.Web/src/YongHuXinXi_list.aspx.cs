@@ -278,7 +278,7 @@ namespace ElviLin.Web
             int  USER_ID = int.Parse(GridView1.DataKeys[idxRow].Values["USER_ID"].ToString());
             string  USER_NAME = GridView1.DataKeys[idxRow].Values["USER_NAME"].ToString();
 
-            Model_USER modelExt = new BLL_USER().GetModel(USER_ID, USER_NAME); ;
+            Model_USER modelExt = new BLL_USER().GetModel(USER_ID, USER_NAME);
 
             #endregion
 
@@ -305,7 +305,7 @@ namespace ElviLin.Web
             int  USER_ID = int.Parse(GridView1.DataKeys[idxRow].Values["USER_ID"].ToString());
             string  USER_NAME = GridView1.DataKeys[idxRow].Values["USER_NAME"].ToString();
 
-            Model_USER modelExt = new BLL_USER().GetModel(USER_ID, USER_NAME); ;
+            Model_USER modelExt = new BLL_USER().GetModel(USER_ID, USER_NAME);
 
             #endregion
 
@@ -325,7 +325,7 @@ namespace ElviLin.Web
             #endregion
 
             BLL_USER bll = new BLL_USER();
-            bll.Delete(USER_ID, USER_NAME); ;
+            bll.Delete(USER_ID, USER_NAME);
 
             GridView1.EditIndex = -1;
             FillGrid();

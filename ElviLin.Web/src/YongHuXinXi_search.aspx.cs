@@ -77,50 +77,48 @@ namespace ElviLin.Web
 
             #region USER_NATION 的初始化
 
-            FillCtrlData FillData2 = new FillCtrlData();
-            BLL_NATION bll2 = new BLL_NATION();
-            DataTable dt2 = bll2.GetDataTable("");
-            FillData2.FillListControl(
-                USER_NATION, dt2,
+            FillCtrlData fillData = new FillCtrlData();
+            BLL_NATION bll_NATION = new BLL_NATION();
+            DataTable dt_NATION = bll_NATION.GetDataTable("");
+            fillData.FillListControl(
+                USER_NATION, dt_NATION,
                 "NATION_NAME",
                 "NATION_ID",
                 "--请选择--",
                 ""
                 );
-            dt2.Dispose();
+            dt_NATION.Dispose();
 
             #endregion
 
             #region USER_COUNTRY 的初始化
 
-            FillCtrlData FillData3 = new FillCtrlData();
-            BLL_COUNTRY bll3 = new BLL_COUNTRY();
-            DataTable dt3 = bll3.GetDataTable("");
-            FillData3.FillListControl(
-                USER_COUNTRY, dt3,
+            BLL_COUNTRY bll_COUNTRY = new BLL_COUNTRY();
+            DataTable dt_COUNTRY = bll_COUNTRY.GetDataTable("");
+            fillData.FillListControl(
+                USER_COUNTRY, dt_COUNTRY,
                 "COUNTRY_CN",
                 "COUNTRY_ID",
                 "--请选择--",
                 ""
                 );
-            dt3.Dispose();
+            dt_COUNTRY.Dispose();
 
 
             if (USER_COUNTRY.SelectedIndex >= 0 && USER_COUNTRY.SelectedValue.Length > 0)
             {
 
                 #region USER_PROVINCE 的初始化
-                FillCtrlData FillData4 = new FillCtrlData();
-                BLL_PROVINCE bll4 = new BLL_PROVINCE();
-                DataTable dt4 = bll4.GetDataTable("COUNTRY_ID=" + int.Parse(USER_COUNTRY.SelectedValue).ToString() + "");
-                FillData4.FillListControl(
-                    USER_PROVINCE, dt4,
+                BLL_PROVINCE bll_PROVINCE = new BLL_PROVINCE();
+                DataTable dt_PROVINCE = bll_PROVINCE.GetDataTable("COUNTRY_ID=" + int.Parse(USER_COUNTRY.SelectedValue).ToString() + "");
+                fillData.FillListControl(
+                    USER_PROVINCE, dt_PROVINCE,
                     "PROVINCE_CN",
                     "PROVINCE_ID",
                     "--请选择--",
                     ""
                     );
-                dt4.Dispose();
+                dt_PROVINCE.Dispose();
 
                 #endregion
             }
@@ -134,14 +132,13 @@ namespace ElviLin.Web
 
             if (USER_COUNTRY.SelectedValue.Length > 0)
             {
-                string strWhere = "";
-                strWhere = " COUNTRY_ID=" + int.Parse(USER_COUNTRY.SelectedValue).ToString() + "";
+                string strWhere = " COUNTRY_ID=" + int.Parse(USER_COUNTRY.SelectedValue).ToString() + "";
 
 
                 BLL_PROVINCE bll = new BLL_PROVINCE();
                 DataTable dt = bll.GetDataTable(strWhere);
-                FillCtrlData FillData = new FillCtrlData();
-                FillData.FillListControl(
+                FillCtrlData fillData = new FillCtrlData();
+                fillData.FillListControl(
                     USER_PROVINCE, dt,
                     "PROVINCE_CN",
                     "PROVINCE_ID",
@@ -222,25 +219,25 @@ namespace ElviLin.Web
         private void FillGrid()
         {
 
-            string SortExpression = "";
-            string SortExpressionTmp = StringExtend.NullToEmptyStr(this.ViewState["SortExpression"]);
-            string SortDirection = StringExtend.NullToEmptyStr(this.ViewState["SortDirection"]);
+            string strOrderCondition = "";
+            string strSortExpression = StringExtend.NullToEmptyStr(this.ViewState["SortExpression"]);
+            string strSortDirection = StringExtend.NullToEmptyStr(this.ViewState["SortDirection"]);
             string strWhere = StringExtend.NullToEmptyStr(this.ViewState["WhereCondition"]);
 
 
-            if (SortExpressionTmp.Length > 0)
+            if (strSortExpression.Length > 0)
             {
-                SortExpression = " [" + SortExpressionTmp + "] " + SortDirection + "";
+                strOrderCondition = " [" + strSortExpression + "] " + strSortDirection + "";
             }
             else
             {
-                SortExpression = " [USER_ID] desc, [USER_NAME] desc";
+                strOrderCondition = " [USER_ID] desc, [USER_NAME] desc";
             }
 
             #region 数据绑定
 
             BLL_USER bll = new BLL_USER();
-            DataTable dt = bll.GetDataTable(strWhere, SortExpression);
+            DataTable dt = bll.GetDataTable(strWhere, strOrderCondition);
 
 
             if (dt.Rows.Count == 0)
@@ -303,109 +300,109 @@ namespace ElviLin.Web
 
 
 
-                    object obj2 = e.Row.FindControl("lab_USER_ID_Show");
-                    if (obj2 is Label)
+                    object obj = e.Row.FindControl("lab_USER_ID_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj2).Text;
-                        ((Label)obj2).Text = WebString.HtmlEncodeExtend(strTemp);
+                        string strTemp = ((Label)obj).Text;
+                        ((Label)obj).Text = WebString.HtmlEncodeExtend(strTemp);
                     }
 
 
-                    object obj3 = e.Row.FindControl("lab_USER_NAME_Show");
-                    if (obj3 is Label)
+                    obj = e.Row.FindControl("lab_USER_NAME_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj3).Text;
-                        ((Label)obj3).Text = WebString.HtmlEncodeExtend(strTemp);
+                        string strTemp = ((Label)obj).Text;
+                        ((Label)obj).Text = WebString.HtmlEncodeExtend(strTemp);
                     }
 
 
-                    object obj5 = e.Row.FindControl("lab_USER_PWD_Show");
-                    if (obj5 is Label)
+                    obj = e.Row.FindControl("lab_USER_PWD_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj5).Text;
-                        ((Label)obj5).Text = strTemp.Length > 0 ? "******" : "";     // 密码不明文显示
+                        string strTemp = ((Label)obj).Text;
+                        ((Label)obj).Text = strTemp.Length > 0 ? "******" : "";     // 密码不明文显示
                     }
 
 
-                    object obj6 = e.Row.FindControl("lab_USER_EMAIL_Show");
-                    if (obj6 is Label)
+                    obj = e.Row.FindControl("lab_USER_EMAIL_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj6).Text;
-                        ((Label)obj6).Text = WebString.HtmlEncodeExtend(strTemp);
+                        string strTemp = ((Label)obj).Text;
+                        ((Label)obj).Text = WebString.HtmlEncodeExtend(strTemp);
                     }
 
 
-                    object obj7 = e.Row.FindControl("lab_USER_BIRTHDAY_Show");
-                    if (obj7 is Label)
+                    obj = e.Row.FindControl("lab_USER_BIRTHDAY_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj7).Text;
+                        string strTemp = ((Label)obj).Text;
                         strTemp = RegExp.RegMatch("([^\\s]+)", strTemp, "$1", true);
-                        ((Label)obj7).Text = WebString.HtmlEncodeExtend(strTemp);
+                        ((Label)obj).Text = WebString.HtmlEncodeExtend(strTemp);
                     }
 
 
-                    object obj8 = e.Row.FindControl("lab_USER_PHOTO_Show");
-                    if (obj8 is Label)
+                    obj = e.Row.FindControl("lab_USER_PHOTO_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj8).Text;
+                        string strTemp = ((Label)obj).Text;
                         if (strTemp.Length > 0) { strTemp = "<img src='" + HttpUtility.HtmlEncode(strTemp) + "'>"; }
-                        ((Label)obj8).Text = strTemp;
+                        ((Label)obj).Text = strTemp;
                     }
 
 
-                    object obj9 = e.Row.FindControl("lab_USER_PHOTOS2_Show");
-                    if (obj9 is Label)
+                    obj = e.Row.FindControl("lab_USER_PHOTOS2_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj9).Text;
+                        string strTemp = ((Label)obj).Text;
                         if (strTemp.Length > 0) { strTemp = "<img src='" + HttpUtility.HtmlEncode(strTemp) + "'>"; }
-                        ((Label)obj9).Text = strTemp;
+                        ((Label)obj).Text = strTemp;
                     }
 
 
 
-                    object obj10 = e.Row.FindControl("lab_USER_NATION_Show");
-                    if (obj10 is Label)
+                    obj = e.Row.FindControl("lab_USER_NATION_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj10).Text;
+                        string strTemp = ((Label)obj).Text;
                         if (strTemp.Length > 0)
                         {
-                            Model_NATION model10 = new BLL_NATION().GetModel(int.Parse(strTemp));
-                            if (model10 != null)
+                            Model_NATION modelNATION = new BLL_NATION().GetModel(int.Parse(strTemp));
+                            if (modelNATION != null)
                             {
-                                string strTemp10 = model10.NATION_NAME.ToString();
-                                ((Label)obj10).Text = WebString.HtmlEncodeExtend(strTemp10);
+                                string refValue = modelNATION.NATION_NAME.ToString();
+                                ((Label)obj).Text = WebString.HtmlEncodeExtend(refValue);
                             }
                         }
                     }
 
 
-                    object obj11 = e.Row.FindControl("lab_USER_COUNTRY_Show");
-                    if (obj11 is Label)
+                    obj = e.Row.FindControl("lab_USER_COUNTRY_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj11).Text;
+                        string strTemp = ((Label)obj).Text;
                         if (strTemp.Length > 0)
                         {
-                            Model_COUNTRY model11 = new BLL_COUNTRY().GetModel(int.Parse(strTemp));
-                            if (model11 != null)
+                            Model_COUNTRY modelCOUNTRY = new BLL_COUNTRY().GetModel(int.Parse(strTemp));
+                            if (modelCOUNTRY != null)
                             {
-                                string strTemp11 = model11.COUNTRY_CN.ToString();
-                                ((Label)obj11).Text = WebString.HtmlEncodeExtend(strTemp11);
+                                string refValue = modelCOUNTRY.COUNTRY_CN.ToString();
+                                ((Label)obj).Text = WebString.HtmlEncodeExtend(refValue);
                             }
                         }
                     }
 
 
-                    object obj12 = e.Row.FindControl("lab_USER_PROVINCE_Show");
-                    if (obj12 is Label)
+                    obj = e.Row.FindControl("lab_USER_PROVINCE_Show");
+                    if (obj is Label)
                     {
-                        string strTemp = ((Label)obj12).Text;
+                        string strTemp = ((Label)obj).Text;
                         if (strTemp.Length > 0)
                         {
-                            Model_PROVINCE model12 = new BLL_PROVINCE().GetModel(int.Parse(strTemp));
-                            if (model12 != null)
+                            Model_PROVINCE modelPROVINCE = new BLL_PROVINCE().GetModel(int.Parse(strTemp));
+                            if (modelPROVINCE != null)
                             {
-                                string strTemp12 = model12.PROVINCE_CN.ToString();
-                                ((Label)obj12).Text = WebString.HtmlEncodeExtend(strTemp12);
+                                string refValue = modelPROVINCE.PROVINCE_CN.ToString();
+                                ((Label)obj).Text = WebString.HtmlEncodeExtend(refValue);
                             }
                         }
                     }
@@ -485,17 +482,17 @@ namespace ElviLin.Web
 
             #region 本记录物理删除前先删除文件
 
-            string strFileNamePath3 = "", strFileNameAbsPath3 = "";
+            string strFilePath = "", strFileAbsPath = "";
             FileSys fileSys = new FileSys();
 
             // 记录可能已被他人删除
-            if (model != null) strFileNamePath3 = model.USER_PHOTO.ToString().Trim();
-            if (strFileNamePath3.Length > 0)
+            if (model != null) strFilePath = model.USER_PHOTO.ToString().Trim();
+            if (strFilePath.Length > 0)
             {
                 #region 针对附属文件是以常规文件形式存放的情况：将数据库保存的附属文件路径改为绝对物理路径
-                strFileNameAbsPath3 = fileSys.GetAbsPath(strFileNamePath3);
+                strFileAbsPath = fileSys.GetAbsPath(strFilePath);
                
-                File.Delete(strFileNameAbsPath3);
+                File.Delete(strFileAbsPath);
                 #endregion 针对附属文件是以常规文件形式存放的情况：将数据库保存的附属文件路径改为绝对物理路径
             }
 
