@@ -245,7 +245,7 @@ namespace BelreraSystem.Common
 
                 for (i = 0; i < rawtextlen; i++)
                 {
-                    if ((rawtext[i] & (byte)0x7F) == rawtext[i])
+                    if ((rawtext[i] & 0x7F) == rawtext[i])
                     { /* One byte */
                         asciibytes++;
                         continue;
@@ -288,7 +288,7 @@ namespace BelreraSystem.Common
                 {
                     return 0;
                 }
-                score = (int)(100 * ((float)goodbytes / (float)(rawtextlen - asciibytes)));
+                score = (int)(100 * ((float)goodbytes / (rawtextlen - asciibytes)));
             }
             catch
             {

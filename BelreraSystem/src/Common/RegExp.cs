@@ -50,12 +50,10 @@ namespace BelreraSystem.Common
         }
 
         /// <summary>
-        /// Case-insensitive and multiline by default. The Regex built on the first line is never
-        /// used, because matching is done by the overload it calls.
+        /// Case-insensitive and multiline by default.
         /// </summary>
         public static bool RegCheck(string strPattern, string strSource)
         {
-            Regex r = new Regex(strPattern, RegexOptions.IgnoreCase | RegexOptions.Multiline);
             return RegCheck(strPattern, strSource, true, true);
         }
 

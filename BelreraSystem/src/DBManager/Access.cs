@@ -394,7 +394,7 @@ namespace BelreraSystem.DBManager
             }
             catch (Exception ex)
             {
-                throw new ArgumentException(ex.Message.ToString());
+                throw new ArgumentException(ex.Message);
             }
             finally
             {
@@ -447,7 +447,7 @@ namespace BelreraSystem.DBManager
             }
             catch (Exception ex)
             {
-                throw new ArgumentException(ex.Message.ToString());
+                throw new ArgumentException(ex.Message);
             }
             finally
             {
@@ -753,7 +753,7 @@ namespace BelreraSystem.DBManager
             }
             catch (Exception ex)
             {
-                throw new ArgumentException(ex.Message.ToString());
+                throw new ArgumentException(ex.Message);
             }
         }
 
@@ -824,7 +824,7 @@ namespace BelreraSystem.DBManager
             }
             catch (Exception ex)
             {
-                throw new ArgumentException(ex.Message.ToString());
+                throw new ArgumentException(ex.Message);
             }
         }
 

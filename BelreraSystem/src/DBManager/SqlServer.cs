@@ -118,7 +118,7 @@ namespace BelreraSystem.DBManager
                 }
                 catch (Exception ex)
                 {
-                    throw new ArgumentException(ex.Message.ToString());
+                    throw new ArgumentException(ex.Message);
                 }
             }
             return ds;
@@ -141,7 +141,7 @@ namespace BelreraSystem.DBManager
             }
             catch (Exception ex)
             {
-                throw new ArgumentException(ex.Message.ToString());
+                throw new ArgumentException(ex.Message);
             }
         }
 
@@ -161,7 +161,7 @@ namespace BelreraSystem.DBManager
             }
             catch (Exception ex)
             {
-                throw new ArgumentException(ex.Message.ToString());
+                throw new ArgumentException(ex.Message);
             }
         }
 
