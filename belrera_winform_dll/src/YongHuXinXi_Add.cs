@@ -209,7 +209,7 @@ namespace belrera_winform_dll
             bool bRet = true;
             this.errorProvider.SetError(this.label_USER_PHOTO, "");
             string text = this.USER_PHOTO.Text;
-            if ((text.Length < 0) || (text.Length > 0xffff))
+            if ((text.Length < 0) || (text.Length > 65535))
             {
                 this.errorProvider.SetError(this.label_USER_PHOTO, "所输入 [相片]");
                 bRet = false;
@@ -282,7 +282,7 @@ namespace belrera_winform_dll
             bool bRet = true;
             this.errorProvider.SetError(this.label_USER_INFO, "");
             string text = this.USER_INFO.Text;
-            if ((text.Length < 0) || (text.Length > 0xffff))
+            if ((text.Length < 0) || (text.Length > 65535))
             {
                 this.errorProvider.SetError(this.label_USER_INFO, "所输入 [用户信");
                 bRet = false;
@@ -568,7 +568,7 @@ namespace belrera_winform_dll
             this.USER_PHOTO.Validated += new System.EventHandler(this.USER_PHOTO_Validated);
 
             this.USER_PHOTO.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.USER_PHOTO.MaxLength = 0xffff;
+            this.USER_PHOTO.MaxLength = 65535;
 
             // 
             // btn_SelectFile_USER_PHOTO
@@ -644,7 +644,7 @@ namespace belrera_winform_dll
             this.USER_INFO.TabIndex = 7;
             this.USER_INFO.Validated += new System.EventHandler(this.USER_INFO_Validated);
             this.USER_INFO.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.USER_INFO.MaxLength = 0xffff;
+            this.USER_INFO.MaxLength = 65535;
             this.USER_INFO.Multiline = true;
             // 
             // btn_Submit
